@@ -16,11 +16,7 @@ namespace PelmeLio
         public static string DB_login = "scale";
         public static string DB_pass = "";
         public static string DB_serverName = "(local)\\sqlexpress";
-        /// <summary>
-        /// Static field initializers run in textual order, so this string is built once from the
-        /// DB_ fields above; assigning those fields later does not change it.
-        /// </summary>
-        public static String connectionstring = "Data source="+DB_serverName+";Initial Catalog="+DB_name+";Persist Security Info=True;User ID=" + DB_login + ";Password=" + DB_pass + ";";
+        public static String connectionstring => "Data source="+DB_serverName+";Initial Catalog="+DB_name+";Persist Security Info=True;User ID=" + DB_login + ";Password=" + DB_pass + ";";
         public static String User_Name = "";
         public static String User_Level = "";
         public static Boolean User_isSave = false;

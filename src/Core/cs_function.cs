@@ -5,8 +5,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.IO;
 using KDLL_Controls;
-using PelmeLio.Form_Process;
-using PelmeLio.Base_Form;
 
 
 namespace PelmeLio.Core
@@ -235,7 +233,7 @@ namespace PelmeLio.Core
                 {
 
                     string fileName = file.Name;
-                    string stSourcePath = stUrl + @"\" + fileName;
+                    string stSourcePath = file.FullName;
                     string selectedSourcePath = cs_accessories.PathFolder_Report;
                     string destPath = selectedSourcePath + "\\" + fileName;
                     string saveFolderPath = selectedSourcePath;
