@@ -116,7 +116,8 @@ class Database : IDisposable
         q = Regex.Replace(q, @"\bCONVERT\s*\(\s*n?varchar\s*\(\s*\d+\s*\)\s*,\s*([^,()]+?)\s*,\s*105\s*\)", "strftime('%d-%m-%Y', $1)", I);
         q = Regex.Replace(q, @"\bINFORMATION_SCHEMA\.(TABLES|VIEWS)\b", v =>
             "(SELECT 'dbo' AS TABLE_SCHEMA, name COLLATE NOCASE AS TABLE_NAME, " + (v.Groups[1].Value.ToUpperInvariant() == "TABLES"
-                ? "'BASE TABLE' AS TABLE_TYPE FROM sqlite_master WHERE type = 'table')"
+                ? "CASE type WHEN 'view' THEN 'VIEW' ELSE 'BASE TABLE' END AS TABLE_TYPE FROM sqlite_master"
+                  + " WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%')"
                 : "sql AS VIEW_DEFINITION FROM sqlite_master WHERE type = 'view')"), I);
         return Regex.Replace(q, @"\bN'", "'");
     }
