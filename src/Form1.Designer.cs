@@ -42,13 +42,13 @@ namespace PelmeLio
 
             // lbl_company
             this.lbl_company.Location = new Point(0, 20);
-            this.lbl_company.Size = new Size(800, 34);
+            this.lbl_company.Size = new Size(800, 44);
             this.lbl_company.Font = new Font("Tahoma", 16F, FontStyle.Bold);
             this.lbl_company.TextAlign = ContentAlignment.MiddleCenter;
             this.lbl_company.Name = "lbl_company";
 
             // lbl_user
-            this.lbl_user.Location = new Point(0, 60);
+            this.lbl_user.Location = new Point(0, 70);
             this.lbl_user.Size = new Size(800, 24);
             this.lbl_user.Font = new Font("Tahoma", 10F);
             this.lbl_user.TextAlign = ContentAlignment.MiddleCenter;
