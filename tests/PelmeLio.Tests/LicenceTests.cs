@@ -115,6 +115,7 @@ namespace PelmeLio.Tests
             ClearLicence();
             string seen = RunMain(f => f is frm_register ? () => Ui.Call(f, "bt_cancel_Click") : (Action)null);
             Assert.Equal("frm_register", seen);
+            Ui.Run(Ui.TakeQuit);
 
             LicenseManager.StartTrial();
             seen = RunMain(f => f is frm_login ? f.Close : (Action)null);

@@ -52,11 +52,15 @@ namespace PelmeLio.Tests
                 .Invoke(owner, new object[] { owner, e ?? EventArgs.Empty });
         }
 
-        /// <summary>Lets queued messages and timers run for a moment.</summary>
-        public static void Pump(int ms = 100)
+        /// <summary>
+        /// Application.Exit leaves a quit message behind that would end the next modal loop at
+        /// once; a throw-away dialog takes it.
+        /// </summary>
+        public static void TakeQuit()
         {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
+            using (new Dialogs())
+            using (var form = new Form())
+                form.ShowDialog();
         }
     }
 
