@@ -45,11 +45,12 @@ namespace PelmeLio.Tests
             return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        /// <summary>Calls a private handler such as bt_save_Click(sender, e).</summary>
-        public static void Call(object owner, string handler, EventArgs e = null)
+        /// <summary>Calls a private handler such as bt_save_Click(sender, e); the sender is the
+        /// owner unless given.</summary>
+        public static void Call(object owner, string handler, EventArgs e = null, object sender = null)
         {
             owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(owner, new object[] { owner, e ?? EventArgs.Empty });
+                .Invoke(owner, new object[] { sender ?? owner, e ?? EventArgs.Empty });
         }
 
         /// <summary>
