@@ -147,8 +147,10 @@ namespace PelmeLio.Tests
                     Assert.Equal(DialogResult.None, frm.DialogResult);
                     Assert.False(LicenseManager.IsLicensed());
 
+                    Ui.Call(frm, "bt_copy_Click");
+                    Assert.Equal(LicenseManager.GetMachineId(), Clipboard.GetText());
                     Ui.Call(frm, "bt_qr_Click");
-                    Assert.Contains("frm_qr", dialogs.Messages);
+                    Assert.Equal(new[] { "แจ้งเตือน|คัดลอก Machine ID แล้ว", "frm_qr" }, dialogs.Seen);
                 }
             });
         }

@@ -43,6 +43,7 @@ namespace PelmeLio.Tests
                     Assert.Empty(Application.OpenForms.OfType<frm_login>());
                 }
             });
+            File.Delete(cs_accessories.PathFolder_Config + @"\Connection.xml");
         }
     
         [Fact]

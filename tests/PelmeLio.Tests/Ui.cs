@@ -54,14 +54,17 @@ namespace PelmeLio.Tests
         }
 
         /// <summary>
-        /// Application.Exit leaves a quit message behind that would end the next modal loop at
-        /// once; a throw-away dialog takes it.
+        /// Application.Exit leaves a quit message behind that would end the next message loops at
+        /// once (a modal loop passes it on); a throw-away main loop takes it.
         /// </summary>
         public static void TakeQuit()
         {
-            using (new Dialogs())
+            using (var dialogs = new Dialogs())
             using (var form = new Form())
-                form.ShowDialog();
+            {
+                dialogs.Handle = f => f == form ? f.Close : (Action)null;
+                Application.Run(form);
+            }
         }
     }
 
@@ -145,6 +148,27 @@ namespace PelmeLio.Tests
         public static void Main()
         {
             Type.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        }
+    }
+}
+
+namespace PelmeLio.Tests
+{
+    /// <summary>
+    /// Every test class is in this one collection, so the tests run one at a time, from a working
+    /// folder under the throw-away HOME where the program's C:\ZALNEVEL\ files land (the runner
+    /// itself starts in the tests' own folder).
+    /// </summary>
+    [Xunit.CollectionDefinition("ui")]
+    public class UiCollection : Xunit.ICollectionFixture<WorkFolder> { }
+
+    public class WorkFolder
+    {
+        public WorkFolder()
+        {
+            string folder = System.IO.Path.Combine(Environment.GetEnvironmentVariable("HOME"), "work");
+            System.IO.Directory.CreateDirectory(folder);
+            Environment.CurrentDirectory = folder;
         }
     }
 }
