@@ -218,8 +218,8 @@ namespace PelmeLio.Core {
                     // SQL.
                     string sType = (int)ssWeightT == 0 ? "BUY" : "SALE";
                     // The casts drop the time of day. For start 45000.75 and end 45001.3 the range
-                    // is 45000 to 45001, so a row stamped 45001.5 on the end day falls outside the
-                    // inclusive BETWEEN.
+                    // is 45000 to 45001, and FLOOR turns a row stamped 45001.5 on the end day into
+                    // 45001, inside the inclusive BETWEEN.
                     int s_start = (int)startDate.ToOADate();
                     int s_end = (int)endDate.ToOADate();
                     string sql = $@"
@@ -227,7 +227,7 @@ namespace PelmeLio.Core {
                 FROM {TABLE}  
                 WHERE isDel = 0  
                   AND wType = '{sType}'  
-                  AND Date_start_OA BETWEEN {s_start} AND {s_end}
+                  AND FLOOR(Date_start_OA) BETWEEN {s_start} AND {s_end}
                 ORDER BY Date_start_OA, Seq_No";
                     dt_load = local.GetDataTable(sql);
                     dt = dt_load;
