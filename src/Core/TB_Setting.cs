@@ -422,9 +422,8 @@ namespace PelmeLio.Core
                 }
 
                 sPort_weight.Handshake = System.IO.Ports.Handshake.None;
-                // Null bytes are dropped from received data, so they never reach the split in
-                // ReadWeight.
-                sPort_weight.DiscardNull = true;
+                // DiscardNull stays false: Mono's SerialPort throws NotImplementedException when it
+                // is set, so null bytes reach the split in ReadWeight.
                 sPort_weight.DtrEnable = true; //data terminal พร้อมใช้งาน
                 sPort_weight.RtsEnable = true; // พร้อมใช้งาน                                                                                       
                 if (sPort_weight.IsOpen) { sPort_weight.Close(); }
