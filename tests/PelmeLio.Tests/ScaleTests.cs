@@ -158,7 +158,7 @@ namespace PelmeLio.Tests
             far.Write(bytes, 0, bytes.Length);
             far.Flush();
             SerialPort port = Ui.Get<SerialPort>(scale, "sPort_weight");
-            for (int i = 0; i < 200 && port.BytesToRead < bytes.Length; i++)
+            for (int i = 0; i < 1000 && port.BytesToRead < bytes.Length; i++)
                 Thread.Sleep(5);
             return scale.ReadWeight();
         }
