@@ -14,12 +14,12 @@ namespace PelmeLio.Tests
         private static readonly string Today = DateTime.Now.ToString("yyyyMMdd");
 
         /// <summary>Numbers and saves a new bill of today the way a weighing screen does.</summary>
-        private static TB_wMain NewBill(TB_wMain.sWeightType type, string customer)
+        internal static TB_wMain NewBill(TB_wMain.sWeightType type, string customer, string memberType = "ลูกค้าทั่วไป")
         {
             var bill = new TB_wMain
             {
                 wType = type.ToString(), Date_start = DateTime.Now, Customer_ID = "", Customer_Name = customer,
-                Member_Type = "ลูกค้าทั่วไป", main_desc = "", time_start = DateTime.Now.ToString("HH:mm"),
+                Member_Type = memberType, main_desc = "", time_start = DateTime.Now.ToString("HH:mm"),
                 user_save = "admin", user_edit = "", Date_edit = DateTime.Now, sYear = Today
             };
             bill.Bill_No = bill.GetMaxID(TestDb.Connection, type);

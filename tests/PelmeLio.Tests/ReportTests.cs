@@ -24,23 +24,8 @@ namespace PelmeLio.Tests
             Ui.Run(() =>
             {
                 using (new Dialogs())
-                using (var main = new TB_wMain())
                 {
-                    billNo = main.GetMaxID(conn, type);
-                    main.Bill_No = billNo;
-                    main.Seq_No = main.GetMaxSeq(conn, type).ToString();
-                    main.wType = type.ToString();
-                    main.Date_start = DateTime.Now;
-                    main.Customer_ID = "";
-                    main.Customer_Name = customer;
-                    main.Member_Type = memberType;
-                    main.main_desc = "";
-                    main.time_start = DateTime.Now.ToString("HH:mm");
-                    main.user_save = "admin";
-                    main.user_edit = "";
-                    main.Date_edit = DateTime.Now;
-                    main.sYear = DateTime.Now.ToString("yyyyMMdd");
-                    Assert.True(main.InsertAndUpdate(conn));
+                    billNo = BillTests.NewBill(type, customer, memberType).Bill_No;
                     int seq = 1;
                     foreach (var line in lines)
                         using (var detail = new TB_wDetail
