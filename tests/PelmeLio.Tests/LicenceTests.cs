@@ -14,9 +14,16 @@ namespace PelmeLio.Tests
     /// lives in the Mono registry under the throw-away HOME that the test command sets.
     /// </summary>
     [Collection("ui")]
-    public class LicenceTests
+    public class LicenceTests : IDisposable
     {
         private const string RegPath = @"SOFTWARE\PelmeLio";
+
+        /// <summary>The other tests go on behind the gate, in a trial.</summary>
+        public void Dispose()
+        {
+            ClearLicence();
+            LicenseManager.StartTrial();
+        }
 
         private static void ClearLicence()
         {

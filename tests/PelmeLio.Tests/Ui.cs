@@ -155,9 +155,9 @@ namespace PelmeLio.Tests
 namespace PelmeLio.Tests
 {
     /// <summary>
-    /// Every test class is in this one collection, so the tests run one at a time, from a working
-    /// folder under the throw-away HOME where the program's C:\ZALNEVEL\ files land (the runner
-    /// itself starts in the tests' own folder).
+    /// Every test class is in this one collection, so the tests run one at a time, behind the
+    /// licence gate through a started trial, from a working folder under the throw-away HOME where
+    /// the program's C:\ZALNEVEL\ files land (the runner itself starts in the tests' own folder).
     /// </summary>
     [Xunit.CollectionDefinition("ui")]
     public class UiCollection : Xunit.ICollectionFixture<WorkFolder> { }
@@ -169,6 +169,7 @@ namespace PelmeLio.Tests
             string folder = System.IO.Path.Combine(Environment.GetEnvironmentVariable("HOME"), "work");
             System.IO.Directory.CreateDirectory(folder);
             Environment.CurrentDirectory = folder;
+            Core.LicenseManager.StartTrial();
         }
     }
 }
