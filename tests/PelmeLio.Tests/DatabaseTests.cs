@@ -25,15 +25,15 @@ namespace PelmeLio.Tests
                 }
             });
 
-            Assert.True(cs_accessories.WriteXMLna("10.0.0.9,1433", "clerk", "secret", "DB_SHOP"));
+            Assert.True(cs_accessories.WriteXMLna("127.0.0.1,14339", "clerk", "secret", "DB_SHOP"));
             Prog.Set("DB_name", "other");
             Assert.True(cs_accessories.ReadXML());
 
-            Assert.Equal("10.0.0.9,1433", Prog.Get<string>("DB_serverName"));
+            Assert.Equal("127.0.0.1,14339", Prog.Get<string>("DB_serverName"));
             Assert.Equal("clerk", Prog.Get<string>("DB_login"));
             Assert.Equal("secret", Prog.Get<string>("DB_pass"));
             Assert.Equal("DB_SHOP", Prog.Get<string>("DB_name"));
-            Assert.Contains("Data source=10.0.0.9,1433;Initial Catalog=DB_SHOP;", TestDb.Connection);
+            Assert.Contains("Data source=127.0.0.1,14339;Initial Catalog=DB_SHOP;", TestDb.Connection);
             Assert.Contains("User ID=clerk;Password=secret;", TestDb.Connection);
             File.Delete(file);
         }
