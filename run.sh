@@ -12,5 +12,6 @@ dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll "$port" "$root/.data/sql"
 sql=$!
 trap 'kill $sql 2>/dev/null' EXIT
 for _ in $(seq 100); do grep -q listening .data/sqlserver.log 2>/dev/null && break; sleep 0.1; done
+export FONTCONFIG_FILE="$root/fonts.conf"  # fonts.conf: Thai for Tahoma and Microsoft Sans Serif
 cd .data
 mono "$root/src/bin/Debug/net48/PelmeLio.exe" "$@"
