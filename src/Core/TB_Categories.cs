@@ -95,9 +95,9 @@ namespace PelmeLio.Core
             // every field.
             return local.ExcuteNonQuery(sCmd, new List<SqlParameter>() 
             {  
-                new SqlParameter() { ParameterName = "@Category_ID", SqlDbType = SqlDbType.VarChar, Value = Category_ID },
-                new SqlParameter() { ParameterName = "@Category_Name", SqlDbType = SqlDbType.VarChar, Value = Category_Name  },
-                new SqlParameter() { ParameterName = "@Category_Desc", SqlDbType = SqlDbType.VarChar, Value = Category_Desc  },
+                new SqlParameter() { ParameterName = "@Category_ID", SqlDbType = SqlDbType.VarChar, Value = (object)Category_ID ?? DBNull.Value },
+                new SqlParameter() { ParameterName = "@Category_Name", SqlDbType = SqlDbType.VarChar, Value = (object)Category_Name ?? DBNull.Value },
+                new SqlParameter() { ParameterName = "@Category_Desc", SqlDbType = SqlDbType.VarChar, Value = (object)Category_Desc ?? DBNull.Value },
                 new SqlParameter() { ParameterName = "@FDATE", SqlDbType = SqlDbType.DateTime, Value = FDATE } });
         }
         /// <summary>
@@ -257,7 +257,7 @@ namespace PelmeLio.Core
                 using (db_local _local = new db_local(Program.connectionstring))
                 {
                     dt = new DataTable();
-                    dt = _local.GetDataTable("SELECT MAX(Category_ID) FROM " + TABLE + " ");
+                    dt = _local.GetDataTable("SELECT MAX(CAST(Category_ID AS INT)) FROM " + TABLE + " ");
                     if (dt.Rows[0][0].ToString() == "")
                     {
                         bbmmyy = "001";

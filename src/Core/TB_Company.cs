@@ -104,12 +104,12 @@ namespace PelmeLio.Core
                                                  @FDATE)",
                                         new List<SqlParameter>()
                                         {
-                                            new SqlParameter(){ParameterName = "@Company_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_ID},
-                                            new SqlParameter(){ParameterName = "@Company_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Name},
-                                            new SqlParameter(){ParameterName = "@Company_Add",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Add},
-                                            new SqlParameter(){ParameterName = "@Company_Tel",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Tel},
-                                            new SqlParameter(){ParameterName = "@Company_Fax",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Fax},
-                                            new SqlParameter(){ParameterName = "@Company_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Desc},
+                                            new SqlParameter(){ParameterName = "@Company_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_ID ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Name ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Add",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Add ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Tel",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Tel ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Fax",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Fax ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Desc ?? DBNull.Value},
                                             new SqlParameter(){ParameterName = "@FDATE",SqlDbType = System.Data.SqlDbType.DateTime,Value = FDATE}
                         });
         }
@@ -140,12 +140,12 @@ namespace PelmeLio.Core
             return local.ExcuteNonQuery(_query,
                                         new List<SqlParameter>()
                                         {
-                                            new SqlParameter(){ParameterName = "@Company_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_ID},
-                                            new SqlParameter(){ParameterName = "@Company_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Name},
-                                            new SqlParameter(){ParameterName = "@Company_Add",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Add},
-                                            new SqlParameter(){ParameterName = "@Company_Tel",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Tel},
-                                            new SqlParameter(){ParameterName = "@Company_Fax",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Fax},
-                                            new SqlParameter(){ParameterName = "@Company_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = Company_Desc},
+                                            new SqlParameter(){ParameterName = "@Company_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_ID ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Name ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Add",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Add ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Tel",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Tel ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Fax",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Fax ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Company_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_Desc ?? DBNull.Value},
                                             new SqlParameter(){ParameterName = "@FDATE",SqlDbType = System.Data.SqlDbType.DateTime,Value = FDATE}
                         });
         }

@@ -102,11 +102,11 @@ namespace PelmeLio.Core
             return local.ExcuteNonQuery(sQuery,
                                         new List<SqlParameter>()
                                         {
-                                            new SqlParameter(){ParameterName = "@Customer_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = Customer_ID},
-                                            new SqlParameter(){ParameterName = "@Customer_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = Customer_Name},
-                                            new SqlParameter(){ParameterName = "@Customer_Add",SqlDbType = System.Data.SqlDbType.VarChar,Value = Customer_Add},
-                                            new SqlParameter(){ParameterName = "@Customer_Tel",SqlDbType = System.Data.SqlDbType.VarChar,Value = Customer_Tel},
-                                            new SqlParameter(){ParameterName = "@Customer_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = Customer_Desc},
+                                            new SqlParameter(){ParameterName = "@Customer_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_ID ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Customer_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_Name ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Customer_Add",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_Add ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Customer_Tel",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_Tel ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Customer_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_Desc ?? DBNull.Value},
                                             new SqlParameter(){ParameterName = "@FDATE",SqlDbType = System.Data.SqlDbType.DateTime,Value = FDATE}
                                         });
         }

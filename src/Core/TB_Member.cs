@@ -105,12 +105,12 @@ namespace PelmeLio.Core
             return local.ExcuteNonQuery(sQuery,
                                         new List<SqlParameter>()
                                         {
-                                            new SqlParameter(){ParameterName = "@Customer_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = Customer_ID},
-                                            new SqlParameter(){ParameterName = "@Pro_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = Pro_ID},
+                                            new SqlParameter(){ParameterName = "@Customer_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_ID ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Pro_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Pro_ID ?? DBNull.Value},
                                             new SqlParameter(){ParameterName = "@Price_Buy",SqlDbType = System.Data.SqlDbType.Decimal,Value = Price_Buy},
                                             new SqlParameter(){ParameterName = "@Price_Sale",SqlDbType = System.Data.SqlDbType.Decimal,Value = Price_Sale},
-                                            new SqlParameter(){ParameterName = "@Member_Type",SqlDbType = System.Data.SqlDbType.VarChar,Value = Member_Type},
-                                            new SqlParameter(){ParameterName = "@Member_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = Member_Desc},
+                                            new SqlParameter(){ParameterName = "@Member_Type",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Member_Type ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Member_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Member_Desc ?? DBNull.Value},
                                             new SqlParameter(){ParameterName = "@FDATE",SqlDbType = System.Data.SqlDbType.DateTime,Value = FDATE}
                                         });
         }

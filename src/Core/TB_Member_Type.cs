@@ -87,9 +87,9 @@ namespace PelmeLio.Core
             return local.ExcuteNonQuery(sQuery,
                                         new List<SqlParameter>()
                                         {
-                                            new SqlParameter(){ParameterName = "@Type_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = Type_ID},
-                                            new SqlParameter(){ParameterName = "@Type_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = Type_Name},
-                                            new SqlParameter(){ParameterName = "@Type_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = Type_Desc},
+                                            new SqlParameter(){ParameterName = "@Type_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Type_ID ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Type_Name",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Type_Name ?? DBNull.Value},
+                                            new SqlParameter(){ParameterName = "@Type_Desc",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Type_Desc ?? DBNull.Value},
                                             new SqlParameter(){ParameterName = "@FDATE",SqlDbType = System.Data.SqlDbType.DateTime,Value = FDATE}
                                         });
         }
@@ -221,10 +221,8 @@ namespace PelmeLio.Core
                     // not exist.
                     if (cbb.Items.Count > 0)
                     {
-                        // The result holds only the DisPlayNameNa column, so reading "Type_Name"
-                        // requires the caller to pass Type_Name. With that column, the combo opens
-                        // on the first value in sort order.
-                        cbb.SelectedValue = dtData.Rows[0]["Type_Name"];
+                        // The combo opens on the first value in sort order.
+                        cbb.SelectedValue = dtData.Rows[0][DisPlayNameNa];
                     }
                 }
             }
@@ -248,7 +246,7 @@ namespace PelmeLio.Core
                 {
                     dt = new DataTable();
                     // MAX over an empty table still returns one row whose value is NULL.
-                    dt = _dbLocal.GetDataTable("SELECT MAX(Type_ID) FROM " + TABLE + " ");
+                    dt = _dbLocal.GetDataTable("SELECT MAX(CAST(Type_ID AS INT)) FROM " + TABLE + " ");
                     // The ToString of that NULL (DBNull) is empty, so the first Type_ID becomes
                     // "1".
                     if (dt.Rows[0][0].ToString() == "")
@@ -257,9 +255,9 @@ namespace PelmeLio.Core
                     }
                     else
                     {
-                        // Example: a maximum of "7" gives 8, returned as "8". A maximum that is
-                        // not a whole number makes Convert.ToInt32 throw, and the catch below then
-                        // shows the error.
+                        // Example: a maximum of 7 gives 8, returned as "8", and 10 gives "11". A
+                        // Type_ID that is not a whole number makes the CAST fail, and the catch
+                        // below then shows the error.
                         int StartAuto = Convert.ToInt32(dt.Rows[0][0].ToString());
                         StartAuto += 1;
                         auto_id = StartAuto.ToString();

@@ -111,12 +111,12 @@ namespace PelmeLio.Core
             // One parameter list serves both statements. In the update, @Pro_ID appears in both
             // SET and WHERE.
             return local.ExcuteNonQuery(cmd, new List<SqlParameter>{
-                    new SqlParameter() { ParameterName = "@Pro_ID", SqlDbType = SqlDbType.VarChar, Value = Pro_ID },
-                    new SqlParameter() { ParameterName = "@Pro_Name", SqlDbType = SqlDbType.VarChar, Value = Pro_Name },
-                    new SqlParameter() { ParameterName = "@Unit_Name", SqlDbType = SqlDbType.VarChar, Value = Unit_Name },
-                    new SqlParameter() { ParameterName = "@Category_ID", SqlDbType = SqlDbType.VarChar, Value = Category_ID },
-                    new SqlParameter() { ParameterName = "@Category_Name", SqlDbType = SqlDbType.VarChar, Value = Category_Name },
-                    new SqlParameter() { ParameterName = "@Pro_Category_ID", SqlDbType = SqlDbType.VarChar, Value = Pro_Category_ID },
+                    new SqlParameter() { ParameterName = "@Pro_ID", SqlDbType = SqlDbType.VarChar, Value = (object)Pro_ID ?? DBNull.Value },
+                    new SqlParameter() { ParameterName = "@Pro_Name", SqlDbType = SqlDbType.VarChar, Value = (object)Pro_Name ?? DBNull.Value },
+                    new SqlParameter() { ParameterName = "@Unit_Name", SqlDbType = SqlDbType.VarChar, Value = (object)Unit_Name ?? DBNull.Value },
+                    new SqlParameter() { ParameterName = "@Category_ID", SqlDbType = SqlDbType.VarChar, Value = (object)Category_ID ?? DBNull.Value },
+                    new SqlParameter() { ParameterName = "@Category_Name", SqlDbType = SqlDbType.VarChar, Value = (object)Category_Name ?? DBNull.Value },
+                    new SqlParameter() { ParameterName = "@Pro_Category_ID", SqlDbType = SqlDbType.VarChar, Value = (object)Pro_Category_ID ?? DBNull.Value },
                     new SqlParameter() { ParameterName = "@Price_Buy_std", SqlDbType = SqlDbType.Decimal, Value = Price_Buy_std },
                     new SqlParameter() { ParameterName = "@Price_Buy_1", SqlDbType = SqlDbType.Decimal, Value = Price_Buy_1 },
                     new SqlParameter() { ParameterName = "@Price_Buy_2", SqlDbType = SqlDbType.Decimal, Value = Price_Buy_2 },
@@ -125,7 +125,7 @@ namespace PelmeLio.Core
                     new SqlParameter() { ParameterName = "@Price_Sale_1", SqlDbType = SqlDbType.Decimal, Value = Price_Sale_1 },
                     new SqlParameter() { ParameterName = "@Price_Sale_2", SqlDbType = SqlDbType.Decimal, Value = Price_Sale_2 },
                     new SqlParameter() { ParameterName = "@Price_Sale_3", SqlDbType = SqlDbType.Decimal, Value = Price_Sale_3 },
-                    new SqlParameter() { ParameterName = "@Pro_Desc", SqlDbType = SqlDbType.VarChar, Value = Pro_Desc },
+                    new SqlParameter() { ParameterName = "@Pro_Desc", SqlDbType = SqlDbType.VarChar, Value = (object)Pro_Desc ?? DBNull.Value },
                     new SqlParameter() { ParameterName = "@FDATE", SqlDbType = SqlDbType.DateTime, Value = FDATE }
                 });
         }
@@ -198,7 +198,7 @@ namespace PelmeLio.Core
                     cmd = String.Format(@"DELETE FROM " + TABLE + @"  WHERE Pro_ID=@Pro_ID ");
 
                     int iResult = local.ExcuteNonQuery(cmd, new List<SqlParameter> {
-                        new SqlParameter() { ParameterName = "@Pro_ID", SqlDbType = SqlDbType.Decimal, Value = Pro_ID },
+                        new SqlParameter() { ParameterName = "@Pro_ID", SqlDbType = SqlDbType.VarChar, Value = (object)Pro_ID ?? DBNull.Value },
                     });
                     if (iResult > 0)
                     {

@@ -60,9 +60,9 @@ namespace PelmeLio.Core
 
             List<SqlParameter> para = new List<SqlParameter>
             {
-                 new SqlParameter(){ParameterName="@Unit_ID",SqlDbType=SqlDbType.Decimal,Value=Unit_ID},
-                 new SqlParameter(){ParameterName="@Unit_Name",SqlDbType=SqlDbType.VarChar,Value=Unit_Name},
-                 new SqlParameter(){ParameterName="@Unit_Desc",SqlDbType=SqlDbType.VarChar,Value=Unit_Desc},
+                 new SqlParameter(){ParameterName="@Unit_ID",SqlDbType=SqlDbType.Decimal,Value=(object)Unit_ID ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@Unit_Name",SqlDbType=SqlDbType.VarChar,Value=(object)Unit_Name ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@Unit_Desc",SqlDbType=SqlDbType.VarChar,Value=(object)Unit_Desc ?? DBNull.Value},
                  new SqlParameter(){ParameterName="@FDATE",SqlDbType=SqlDbType.DateTime,Value=FDATE},
 
             };
@@ -180,7 +180,7 @@ namespace PelmeLio.Core
                     cbb.ValueMember = DisPlayNameNa;
                     if (cbb.Items.Count > 0)
                     {
-                        cbb.SelectedValue = dt.Rows[0]["Unit_Name"];
+                        cbb.SelectedValue = dt.Rows[0][DisPlayNameNa];
                     }
                 }
 

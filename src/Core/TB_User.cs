@@ -45,10 +45,10 @@ namespace PelmeLio.Core
 
             return local.ExcuteNonQuery(query, new List<SqlParameter>
             {
-                 new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=User_Name},
-                 new SqlParameter(){ParameterName="@User_Pass",SqlDbType=SqlDbType.VarChar,Value=User_Pass},
-                 new SqlParameter(){ParameterName="@User_Level",SqlDbType=SqlDbType.VarChar,Value=User_Level},
-                 new SqlParameter(){ParameterName="@User_Desc",SqlDbType=SqlDbType.VarChar,Value=User_Desc},
+                 new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=(object)User_Name ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@User_Pass",SqlDbType=SqlDbType.VarChar,Value=(object)User_Pass ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@User_Level",SqlDbType=SqlDbType.VarChar,Value=(object)User_Level ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@User_Desc",SqlDbType=SqlDbType.VarChar,Value=(object)User_Desc ?? DBNull.Value},
                  new SqlParameter(){ParameterName="@is_SaveEdit",SqlDbType=SqlDbType.Bit,Value=is_SaveEdit},
                  new SqlParameter(){ParameterName="@is_Delete",SqlDbType=SqlDbType.Bit,Value=is_Delete},
                  new SqlParameter(){ParameterName="@is_Weight",SqlDbType=SqlDbType.Bit,Value=is_Weight},
@@ -70,10 +70,10 @@ namespace PelmeLio.Core
 
             return local.ExcuteNonQuery(query, new List<SqlParameter>
             {
-                 new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=User_Name},
-                 new SqlParameter(){ParameterName="@User_Pass",SqlDbType=SqlDbType.VarChar,Value=User_Pass},
-                 new SqlParameter(){ParameterName="@User_Level",SqlDbType=SqlDbType.VarChar,Value=User_Level},
-                 new SqlParameter(){ParameterName="@User_Desc",SqlDbType=SqlDbType.VarChar,Value=User_Desc},
+                 new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=(object)User_Name ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@User_Pass",SqlDbType=SqlDbType.VarChar,Value=(object)User_Pass ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@User_Level",SqlDbType=SqlDbType.VarChar,Value=(object)User_Level ?? DBNull.Value},
+                 new SqlParameter(){ParameterName="@User_Desc",SqlDbType=SqlDbType.VarChar,Value=(object)User_Desc ?? DBNull.Value},
                  new SqlParameter(){ParameterName="@is_SaveEdit",SqlDbType=SqlDbType.Bit,Value=is_SaveEdit},
                  new SqlParameter(){ParameterName="@is_Delete",SqlDbType=SqlDbType.Bit,Value=is_Delete},
                  new SqlParameter(){ParameterName="@is_Weight",SqlDbType=SqlDbType.Bit,Value=is_Weight},

@@ -121,17 +121,17 @@ namespace PelmeLio.Core {
             string sql = $"INSERT INTO {TABLE}({getField()}) VALUES ({GetFieldsParam()})";
             return local.ExcuteNonQuery(sql, new List<SqlParameter>() {
                    new SqlParameter("@Bill_No",SqlDbType.VarChar){Value = Bill_No}
-                  ,new SqlParameter("@Seq_No",SqlDbType.Int){Value = Seq_No}
-                  ,new SqlParameter("@wType",SqlDbType.VarChar){Value = wType}
+                  ,new SqlParameter("@Seq_No",SqlDbType.Int){Value = (object)Seq_No ?? DBNull.Value}
+                  ,new SqlParameter("@wType",SqlDbType.VarChar){Value = (object)wType ?? DBNull.Value}
                   ,new SqlParameter("@Date_start",SqlDbType.DateTime){Value = Date_start}
-                  ,new SqlParameter("@Customer_ID",SqlDbType.VarChar){Value = Customer_ID}
-                  ,new SqlParameter("@Customer_Name",SqlDbType.VarChar){Value = Customer_Name}
-                  ,new SqlParameter("@Member_Type",SqlDbType.VarChar){Value = Member_Type}
-                  ,new SqlParameter("@main_desc",SqlDbType.VarChar){Value = main_desc}
+                  ,new SqlParameter("@Customer_ID",SqlDbType.VarChar){Value = (object)Customer_ID ?? DBNull.Value}
+                  ,new SqlParameter("@Customer_Name",SqlDbType.VarChar){Value = (object)Customer_Name ?? DBNull.Value}
+                  ,new SqlParameter("@Member_Type",SqlDbType.VarChar){Value = (object)Member_Type ?? DBNull.Value}
+                  ,new SqlParameter("@main_desc",SqlDbType.VarChar){Value = (object)main_desc ?? DBNull.Value}
                   ,new SqlParameter("@Date_start_OA",SqlDbType.Float){Value = Date_start_OA}
-                  ,new SqlParameter("@time_start",SqlDbType.VarChar){Value = time_start}
-                  ,new SqlParameter("@user_save",SqlDbType.VarChar){Value = user_save}
-                  ,new SqlParameter("@user_edit",SqlDbType.VarChar){Value = user_edit}
+                  ,new SqlParameter("@time_start",SqlDbType.VarChar){Value = (object)time_start ?? DBNull.Value}
+                  ,new SqlParameter("@user_save",SqlDbType.VarChar){Value = (object)user_save ?? DBNull.Value}
+                  ,new SqlParameter("@user_edit",SqlDbType.VarChar){Value = (object)user_edit ?? DBNull.Value}
                   ,new SqlParameter("@Date_edit",SqlDbType.DateTime){Value = Date_edit}
                   ,new SqlParameter("@sYear",SqlDbType.VarChar){Value = sYear}
                   ,new SqlParameter("@isFinish",SqlDbType.Bit){Value = isFinish}
@@ -149,13 +149,13 @@ namespace PelmeLio.Core {
             string sql = $"UPDATE {TABLE} SET wType=@wType,Customer_ID=@Customer_ID,Customer_Name=@Customer_Name,Member_Type=@Member_Type,main_desc=@main_desc,user_edit=@user_edit,Date_edit=@Date_edit,isFinish=@isFinish,FDATE=@FDATE WHERE Bill_No=@Bill_No ";
             return local.ExcuteNonQuery(sql, new List<SqlParameter>() {
                   new SqlParameter("@Bill_No",SqlDbType.VarChar){Value = Bill_No}
-                  ,new SqlParameter("@Seq_No",SqlDbType.Int){Value = Seq_No}
-                  ,new SqlParameter("@wType",SqlDbType.VarChar){Value = wType}
-                  ,new SqlParameter("@Customer_ID",SqlDbType.VarChar){Value = Customer_ID}
-                  ,new SqlParameter("@Customer_Name",SqlDbType.VarChar){Value = Customer_Name}
-                  ,new SqlParameter("@Member_Type",SqlDbType.VarChar){Value = Member_Type}
-                  ,new SqlParameter("@main_desc",SqlDbType.VarChar){Value = main_desc}
-                  ,new SqlParameter("@user_edit",SqlDbType.VarChar){Value = user_edit}
+                  ,new SqlParameter("@Seq_No",SqlDbType.Int){Value = (object)Seq_No ?? DBNull.Value}
+                  ,new SqlParameter("@wType",SqlDbType.VarChar){Value = (object)wType ?? DBNull.Value}
+                  ,new SqlParameter("@Customer_ID",SqlDbType.VarChar){Value = (object)Customer_ID ?? DBNull.Value}
+                  ,new SqlParameter("@Customer_Name",SqlDbType.VarChar){Value = (object)Customer_Name ?? DBNull.Value}
+                  ,new SqlParameter("@Member_Type",SqlDbType.VarChar){Value = (object)Member_Type ?? DBNull.Value}
+                  ,new SqlParameter("@main_desc",SqlDbType.VarChar){Value = (object)main_desc ?? DBNull.Value}
+                  ,new SqlParameter("@user_edit",SqlDbType.VarChar){Value = (object)user_edit ?? DBNull.Value}
                   ,new SqlParameter("@Date_edit",SqlDbType.DateTime){Value = Date_edit}
                   ,new SqlParameter("@isFinish",SqlDbType.Bit){Value = isFinish}
                   ,new SqlParameter("@FDATE",SqlDbType.DateTime){Value = FDATE}

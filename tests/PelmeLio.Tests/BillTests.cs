@@ -120,10 +120,13 @@ namespace PelmeLio.Tests
                 using (var dialogs = new Dialogs())
                 {
                     TB_wDetail one = Line("B-1", 1, 10m), two = Line("B-1", 2, 5m);
+                    // A line without a product is stored with NULLs, on insert and on update.
+                    two.Pro_ID = two.Pro_Name = two.Unit_Name = null;
                     Assert.True(one.InsertAndUpdate(c));
                     Assert.True(two.InsertAndUpdate(c));
                     one.AID = TestDb.Count("SELECT AID FROM TB_wDetail WHERE Seq_ID = 1");
                     one.Weight_Net = 8.75m;
+                    one.Unit_Name = null;
                     Assert.True(one.InsertAndUpdate(c));
                     Assert.Equal(2, TestDb.Count("SELECT COUNT(*) FROM TB_wDetail"));
                     using (var db = new db_local(c))

@@ -16,26 +16,27 @@ namespace PelmeLio.Tests
         {
             TestDb.CreateInitialized();
             string c = TestDb.Connection;
-            var customer = new TB_Customer { Customer_ID = "C9", Customer_Add = "", Customer_Tel = "", Customer_Desc = "" };
+            // Text left unset is stored as NULL.
+            var customer = new TB_Customer { Customer_ID = "C9" };
             Cycle("TB_Customer", "Customer_ID = 'C9'", "Customer_Name",
                 n => { customer.Customer_Name = n; return customer.InsertAndUpdate(c); }, () => customer.DELETE(c), () => customer.LoadData(c));
-            var product = new TB_Product { Pro_ID = "100", Unit_Name = "กก.", Category_ID = "001", Category_Name = "ทองแดง", Pro_Category_ID = "001-100", Price_Buy_std = 12.5m, Pro_Desc = "" };
-            Cycle("TB_Product", "Pro_ID = '100'", "Pro_Name",
+            var product = new TB_Product { Pro_ID = "P100", Unit_Name = "กก.", Category_ID = "001", Category_Name = "ทองแดง", Price_Buy_std = 12.5m };
+            Cycle("TB_Product", "Pro_ID = 'P100'", "Pro_Name",
                 n => { product.Pro_Name = n; return product.InsertAndUpdate(c); }, () => product.DELETE(c), () => product.LoadData(c));
-            var category = new TB_Categories { Category_ID = "010", Category_Desc = "" };
+            var category = new TB_Categories { Category_ID = "010" };
             Cycle("TB_Categories", "Category_ID = '010'", "Category_Name",
                 n => { category.Category_Name = n; return category.InsertAndUpdate(c); }, () => category.DELETE(c), () => category.LoadData(c));
-            var unit = new TB_Unit { Unit_ID = "7", Unit_Desc = "" };
+            var unit = new TB_Unit { Unit_ID = "7" };
             Cycle("TB_Unit", "Unit_ID = 7", "Unit_Name",
                 n => { unit.Unit_Name = n; return unit.InsertAndUpdate(c); }, () => unit.DELETE(c), () => unit.LoadData(c));
-            var type = new TB_Member_Type { Type_ID = "9", Type_Desc = "" };
+            var type = new TB_Member_Type { Type_ID = "9" };
             Cycle("TB_Member_Type", "Type_ID = '9'", "Type_Name",
                 n => { type.Type_Name = n; return type.InsertAndUpdate(c); }, () => type.DELETE(c), () => type.LoadData(c));
-            var company = new TB_Company { Company_ID = "C9", Company_Add = "", Company_Tel = "", Company_Fax = "", Company_Desc = "" };
+            var company = new TB_Company { Company_ID = "C9" };
             Cycle("TB_Company", "Company_ID = 'C9'", "Company_Name",
                 n => { company.Company_Name = n; return company.InsertAndUpdate(c); }, () => company.DELETE(c), () => company.LoadData(c));
             // A member price is keyed by customer and product together: 001 already has a price for 2.
-            var member = new TB_Member { Customer_ID = "001", Pro_ID = "3", Price_Buy = 40m, Price_Sale = 45m, Member_Type = "ลูกค้าทั่วไป" };
+            var member = new TB_Member { Customer_ID = "001", Pro_ID = "3", Price_Buy = 40m, Price_Sale = 45m };
             Cycle("TB_Member", "Customer_ID = '001' AND Pro_ID = '3'", "Member_Desc",
                 n => { member.Member_Desc = n; return member.InsertAndUpdate(c); }, () => member.DELETE(c), () => member.LoadData(c));
             Assert.Equal(3, TestDb.Count("SELECT COUNT(*) FROM TB_Member"));
@@ -76,15 +77,22 @@ namespace PelmeLio.Tests
                     Assert.Equal("29", product.AutoID());
                     Assert.Equal("010", category.AutoID());
                     Assert.Equal("3", new TB_Unit().AutoID());
+                    Assert.Equal("6", new TB_Member_Type().AutoID());
                     using (var db = new db_local(c))
                     {
-                        // As numbers, 100 is the largest product ID and 10 the largest unit ID.
+                        // As numbers, 100 is the largest product ID, 10 the largest unit and member
+                        // type ID and 1000 the largest category ID.
                         db.ExcuteNonQuery("INSERT INTO TB_Product (Pro_ID, Pro_Name) VALUES ('100', 'Brass')");
                         db.ExcuteNonQuery("INSERT INTO TB_Unit (Unit_ID, Unit_Name) VALUES (10, 'lb')");
-                        db.ExcuteNonQuery("DELETE FROM TB_Categories");
+                        db.ExcuteNonQuery("INSERT INTO TB_Member_Type (Type_ID, Type_Name) VALUES ('10', 'Scrap dealer')");
+                        db.ExcuteNonQuery("INSERT INTO TB_Categories (Category_ID, Category_Name) VALUES ('999', 'Tin'), ('1000', 'Zinc')");
                     }
                     Assert.Equal("101", product.AutoID());
                     Assert.Equal("11", new TB_Unit().AutoID());
+                    Assert.Equal("11", new TB_Member_Type().AutoID());
+                    Assert.Equal("1001", category.AutoID());
+                    using (var db = new db_local(c))
+                        db.ExcuteNonQuery("DELETE FROM TB_Categories");
                     Assert.Equal("001", category.AutoID());
 
                     Assert.Equal("Brass", ((DataRow)Assert.Single(product.LoadDataByID(c, "100").Rows))["Pro_Name"]);
