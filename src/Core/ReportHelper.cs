@@ -60,6 +60,8 @@ namespace PelmeLio.Core
             try
             {
                 var report = new FastReport.Report();
+                // [TotalPages] is known only after a first pass over the whole report.
+                report.DoublePass = true;
                 report.Dictionary.RegisterData(dt, DS, true);
 
                 var page = new ReportPage();
@@ -111,7 +113,7 @@ namespace PelmeLio.Core
                 pageFooter.Height = Units.Centimeters * 0.5f;
                 page.PageFooter = pageFooter;
                 // [Page] and [TotalPages] are FastReport system variables filled in at render
-                // time.
+                // time; the page footer is the only band whose fixed text is read as expressions.
                 AddText(pageFooter, "หน้า [Page] / [TotalPages]",
                     0, 0, pw, Units.Centimeters * 0.5f,
                     new Font("Tahoma", 8), HorzAlign.Right);
@@ -179,7 +181,9 @@ namespace PelmeLio.Core
         /// <summary>
         /// Adds one fixed text object to a band at the given position and size in report units,
         /// vertically centred. fillColor defaults to default(Color), which equals Color.Empty, so
-        /// no background is set unless a colour is passed; none of the calls here pass one.
+        /// no background is set unless a colour is passed; none of the calls here pass one. The
+        /// text is shown as it is, brackets included, except in the page footer, where [Page] and
+        /// [TotalPages] are filled in.
         /// </summary>
         private static void AddText(BandBase band, string text,
             float left, float top, float width, float height,
@@ -189,6 +193,7 @@ namespace PelmeLio.Core
             band.Objects.Add(txt);
             txt.CreateUniqueName();
             txt.Text = text;
+            txt.AllowExpressions = band is PageFooterBand;
             txt.Left = left; txt.Top = top;
             txt.Width = width; txt.Height = height;
             txt.Font = font;
@@ -266,6 +271,7 @@ namespace PelmeLio.Core
                 }
 
                 var report = new FastReport.Report();
+                report.DoublePass = true;
                 report.Dictionary.RegisterData(dtDetail, DS, true);
 
                 var page = new ReportPage();

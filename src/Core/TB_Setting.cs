@@ -4,8 +4,8 @@
  * binds the parameters, InsertAndUpdate chooses insert or update by SCALE_ID, and LoadDataSelect
  * copies a stored row into the properties. The serial half reads those properties. OpenPort_weight
  * builds the port from the S1W_ settings, ReadWeight is polled again and again to split buffered
- * text into frames and cut a weight from one of them, and CheckTidLob rewrites that weight's first
- * character. Counters and last-value fields persist between ReadWeight calls, so one instance
+ * text into frames and cut a weight from one of them, and CheckTidLob rewrites the first character
+ * of a fixed slice. Counters and last-value fields persist between ReadWeight calls, so one instance
  * carries the state of one port.
  */
 using System;
@@ -376,6 +376,7 @@ namespace PelmeLio.Core
             Boolean IsSuccess = false;
             try
             {
+                if (sPort_weight != null && sPort_weight.IsOpen) { sPort_weight.Close(); }
                 sPort_weight = new SerialPort();
                 sPort_weight.PortName = S1W_comport;
                 sPort_weight.BaudRate = Convert.ToInt32(S1W_buadrate);
@@ -403,7 +404,7 @@ namespace PelmeLio.Core
                     sPort_weight.Parity = System.IO.Ports.Parity.None;
                 }
 
-                // "1", "1.5" and "2" select the matching stop bits.
+                // "1.5" and "2" select the matching stop bits; "1" and any other value select one.
                 if (S1W_stopbit == "1")
                 {
                     sPort_weight.StopBits = System.IO.Ports.StopBits.One;
@@ -418,7 +419,7 @@ namespace PelmeLio.Core
                 }
                 else
                 {
-                    sPort_weight.StopBits = System.IO.Ports.StopBits.None;
+                    sPort_weight.StopBits = System.IO.Ports.StopBits.One;
                 }
 
                 sPort_weight.Handshake = System.IO.Ports.Handshake.None;
@@ -426,7 +427,6 @@ namespace PelmeLio.Core
                 // is set, so null bytes reach the split in ReadWeight.
                 sPort_weight.DtrEnable = true; //data terminal พร้อมใช้งาน
                 sPort_weight.RtsEnable = true; // พร้อมใช้งาน                                                                                       
-                if (sPort_weight.IsOpen) { sPort_weight.Close(); }
                 sPort_weight.Open();
                 IsSuccess = true;
                 // Set only after Open returns, so a failed open never enables reading.
@@ -533,10 +533,11 @@ namespace PelmeLio.Core
                                 // Takes the first run of digits, with an optional leading minus
                                 // and decimal part. From "ST,+0012.55kg\r" that is "0012.55",
                                 // because "+" is not part of the pattern. With no digits the match
-                                // is "".
+                                // is "". The match keeps a real minus itself, so its first digit is
+                                // never read as a sign code: "ST,+2500kg" gives "2500".
                                 realWeight = Regex.Match(sWeight_receive2_sub, @"-?\d+(?:\.\d+)?").Value;
 
-                                SWOK = CheckTidLob(realWeight);
+                                SWOK = realWeight;
                                 SWOK = SWOK.Trim();
                             }
                             else
@@ -632,6 +633,7 @@ namespace PelmeLio.Core
 
         public void Dispose()
         {
+            if (sPort_weight != null && sPort_weight.IsOpen) { sPort_weight.Close(); }
         }
     }
 }

@@ -195,24 +195,8 @@ namespace PelmeLio.Core
                                               });
                     if (dt.Rows.Count == 0)
                     {
-                        if (User_Name == "" && User_Pass == "ADMIN_PASSWORD_PLACEHOLDER")
-                        {
-                            Program.User_Name = "ADMINISTRATOR";
-                            Program.User_Level = "ADMINISTRATOR";
-                            Program.User_isSave = true;
-                            Program.User_isDelete = true;
-                            Program.User_isWeight = true;
-                            Program.User_is_edit_Weight = true;
-                            Program.User_is_save_stock = true;
-                            status = true;
-                            MessageBox.Show("LOGIN COMPLETE.");
-                        }
-                        else
-                        {
-                            MessageBox.Show("Username OR Password incorrect !!!", "Warning ");
-                            status = false;
-                        }
-
+                        MessageBox.Show("Username OR Password incorrect !!!", "Warning ");
+                        status = false;
                     }
                     else
                     {

@@ -674,11 +674,10 @@ namespace PelmeLio.Core
             // missing file makes FileStream throw FileNotFoundException, which is shown in a box
             // and gives false, leaving the Program fields as they were.
             bool A = false;
+            FileStream Fs = null;
+            XmlTextReader Xreader = null;
             try
             {
-                FileStream Fs = null;
-                XmlTextReader Xreader = null;
-
                 string Path_xml = PathFolder_Config;
 
                 // CreateDirectory does nothing if the folder already exists. It creates only the
@@ -730,6 +729,8 @@ namespace PelmeLio.Core
             }
             catch (Exception ex)
             {
+                Xreader?.Close();
+                Fs?.Close();
                 MessageBox.Show(ex.Message, "ReadXML");
                 A = false;
             }

@@ -32,7 +32,7 @@ namespace PelmeLio.Core
                         localM.ExcuteNonQuery("use " + QuoteName(DataBase));
                         localM.ExcuteNonQuery("ALTER DATABASE " + QuoteName(DataBase) + " COLLATE Thai_CI_AS");
                         localM.ExcuteNonQuery("exec sp_changedbowner 'scales'");
-                        localM.ExcuteNonQuery("master..sp_addsrvrolemember @loginame = N'scales', @rolename = N'sysadmin'");
+                        bVo = true;
                         MessageBox.Show("Restart Application.");
                         Application.Exit();
                     }
@@ -205,6 +205,7 @@ namespace PelmeLio.Core
                 {
                     TRAN.Roblack();
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
                 }
 
             }

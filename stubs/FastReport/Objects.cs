@@ -55,6 +55,7 @@ namespace FastReport
         public VertAlign VertAlign { get; set; }
         public FillBase TextFill { get; set; } = new SolidFill(Color.Black);
         public Format.FormatBase Format { get; set; }
+        public bool AllowExpressions { get; set; } = true;
     }
 
     public class LineObject : ReportComponentBase { }

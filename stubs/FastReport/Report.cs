@@ -2,7 +2,10 @@
  * Stand-in for the FastReport report engine: lays a report out on A4 pages and shows them in the
  * preview window. On each page the title (first page only) and the page header come first, then
  * one data band per row of its data source with [DS.Field] filled in, the summary after the last
- * row, and the page footer at the bottom with [Page] and [TotalPages].
+ * row, and the page footer at the bottom with [Page] and [TotalPages]. As in the real engine,
+ * [TotalPages] is the page count only with DoublePass (0 without it), a text object reads its
+ * brackets as expressions only when AllowExpressions is on, and an expression that names neither
+ * a field of a registered table nor a page variable stops the report with an error.
  */
 using System;
 using System.Collections.Generic;
@@ -33,6 +36,7 @@ namespace FastReport
         public Dictionary Dictionary { get; } = new Dictionary();
         public List<ReportPage> Pages { get; } = new List<ReportPage>();
         public List<PreparedPage> PreparedPages { get; } = new List<PreparedPage>();
+        public bool DoublePass { get; set; }
 
         public Data.DataSourceBase GetDataSource(string alias)
         {
@@ -45,10 +49,10 @@ namespace FastReport
             PreparedPages.Clear();
             foreach (ReportPage page in Pages)
                 PreparePage(page);
-            int total = PreparedPages.Count;
-            for (int i = 0; i < total; i++)
+            int total = DoublePass ? PreparedPages.Count : 0;
+            for (int i = 0; i < PreparedPages.Count; i++)
                 foreach (PreparedObject obj in PreparedPages[i].Objects)
-                    if (obj.Text != null)
+                    if (obj.Text != null && ((TextObject)obj.Source).AllowExpressions)
                         obj.Text = obj.Text.Replace("[Page]", (i + 1).ToString()).Replace("[TotalPages]", total.ToString());
         }
 
@@ -124,11 +128,15 @@ namespace FastReport
         /// Format; [Page] and [TotalPages] stay until every page is laid out.</summary>
         private string Fill(TextObject text, System.Data.DataRow row)
         {
+            if (!text.AllowExpressions) return text.Text ?? "";
             return Expression.Replace(text.Text ?? "", m =>
             {
+                if (m.Value == "[Page]" || m.Value == "[TotalPages]") return m.Value;
                 string[] parts = m.Groups[1].Value.Split(new[] { '.' }, 2);
                 Data.DataSourceBase source = parts.Length == 2 ? GetDataSource(parts[0]) : null;
-                if (source == null || row == null || row.Table != source.Table || !row.Table.Columns.Contains(parts[1]))
+                if (source == null || !source.Table.Columns.Contains(parts[1]))
+                    throw new InvalidOperationException(text.Name + ": cannot evaluate the expression " + m.Value);
+                if (row == null || row.Table != source.Table)
                     return m.Value;
                 object value = row[parts[1]];
                 return text.Format != null ? text.Format.FormatValue(value) : Convert.ToString(value);

@@ -117,7 +117,10 @@ namespace PelmeLio.Tests
                     user.User_Name = "";
                     user.User_Pass = "";
                     Assert.False(user.LOGIN(TestDb.Connection));
-                    Assert.Equal(new[] { "Warning |Username OR Password incorrect !!!", "Warning |Username OR Password incorrect !!!" }, dialogs.Seen);
+                    // No built-in password stands in for a stored user.
+                    user.User_Pass = "ADMIN_PASSWORD_PLACEHOLDER";
+                    Assert.False(user.LOGIN(TestDb.Connection));
+                    Assert.Equal(Enumerable.Repeat("Warning |Username OR Password incorrect !!!", 3), dialogs.Seen);
                     Assert.Equal("admin", Prog.Get<string>("User_Name"));
                 }
             });

@@ -154,7 +154,8 @@ namespace PelmeLio.Tests
         public void PrintsTheListOfATabAndABillWithItsLinesAndTotals()
         {
             SetUp();
-            string b1 = MakeBill(TB_wMain.sWeightType.BUY, "นาย ลูกค้า ทดสอบระบบ", "ลูกค้าทั่วไป",
+            // Square brackets in a name are printed as they are.
+            string b1 = MakeBill(TB_wMain.sWeightType.BUY, "นาย ลูกค้า ทดสอบระบบ [สาขา 2]", "ลูกค้าทั่วไป",
                 ("1", "ทองแดงเปลือย", 10m, 350m), ("3", "อลูมิเนียมเปลือย", 5m, 50m), ("5", "เศษแก้วสีขาว", 2m, 1.6m));
             DeleteLine(b1, 3);
             Ui.Run(() =>
@@ -170,7 +171,7 @@ namespace PelmeLio.Tests
                     string[] texts = Texts(list);
                     Assert.Equal(new[] { "บ.ทดสอบระบบ จำกัด", "รายงานการรับซื้อ" }, texts.Take(2));
                     Assert.Contains(b1, texts);
-                    Assert.Contains("นาย ลูกค้า ทดสอบระบบ", texts);
+                    Assert.Contains("นาย ลูกค้า ทดสอบระบบ [สาขา 2]", texts);
                     Assert.Contains("ยังไม่ปิด", texts);
                     Assert.Contains("หน้า 1 / 1", texts);
                     list.Close();
@@ -186,7 +187,7 @@ namespace PelmeLio.Tests
                     texts = Texts(bill);
                     Assert.Equal("ใบรับซื้อ", texts[1]);
                     Assert.Contains("เลขบิล : " + b1, texts);
-                    Assert.Contains("ลูกค้า : นาย ลูกค้า ทดสอบระบบ", texts);
+                    Assert.Contains("ลูกค้า : นาย ลูกค้า ทดสอบระบบ [สาขา 2]", texts);
                     Assert.Equal(new[] { "1", "ทองแดงเปลือย", "1", "10.00", "350.00", "3,500.00", "2", "อลูมิเนียมเปลือย", "1", "5.00", "50.00", "250.00" },
                         texts.SkipWhile(t => t != "ยอดเงิน").Skip(1).Take(12));
                     Assert.DoesNotContain("เศษแก้วสีขาว", texts);

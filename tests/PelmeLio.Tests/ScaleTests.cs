@@ -50,6 +50,10 @@ namespace PelmeLio.Tests
                         Assert.Equal(indicator.Port + "|CR|AUTO", scale.S1W_comport + "|" + scale.S1W_endFormat + "|" + scale.S1W_modeWeight);
                         scale.S1W_timeinterval = 10;
                         Assert.True(scale.OpenPort_weight());
+                        // Opening again, to reconnect, first closes the port it had open.
+                        SerialPort first = Ui.Get<SerialPort>(scale, "sPort_weight");
+                        Assert.True(scale.OpenPort_weight());
+                        Assert.False(first.IsOpen);
                         Assert.Equal("0012.55", indicator.Read(scale, "ST,+0012.50kg\r\nST,+0012.55kg\r\n"));
                         Assert.True(scale.ClosePort_weight());
                         Assert.False(scale.Connect_Indicator_OK);
@@ -71,6 +75,7 @@ namespace PelmeLio.Tests
                         Assert.True(scale.OpenPort_weight());
                         Assert.Equal("0012.55", indicator.Read(scale, "ST,+0012.50kg\r\nST,+0012.55kg\r\n"));
                         Assert.Equal("-0003.20", indicator.Read(scale, "kg\r\nST,-0003.20kg\r\n"));
+                        Assert.Equal("2500.00", indicator.Read(scale, "kg\r\nST,+2500.00kg\r\n"));
 
                         // Fixed slice of 8 from index 3, the sign column included, frames ended by ETX.
                         scale.S1W_modeWeight = "FIX";
