@@ -152,8 +152,9 @@ namespace PelmeLio.FromUI
                 // The sort is set on every keystroke so matching rows stay ordered by ID.
                 dv_Memtype.Sort = "Type_ID";
                 // Single quotes are doubled because the word goes inside a quoted RowFilter
-                // literal: a'b becomes LIKE '%a''b%'.
-                string Word = txt_find.Text.Trim().Replace("'", "''");
+                // literal: a'b becomes LIKE '%a''b%'. The LIKE wildcards * and % and the
+                // brackets are bracketed, so they match themselves: a*b becomes a[*]b.
+                string Word = System.Text.RegularExpressions.Regex.Replace(txt_find.Text.Trim(), @"[\[\]*%]", "[$0]").Replace("'", "''");
                 if (!string.IsNullOrEmpty(Word))
                 {
                     // Matches the word anywhere in the ID or the name, so "01" matches an ID of

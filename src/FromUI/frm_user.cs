@@ -246,7 +246,7 @@ namespace PelmeLio.FromUI
             try
             {
                 dv_user.Sort = "User_Name";
-                string text = txt_find.Text.Trim().Replace("'", "''");
+                string text = System.Text.RegularExpressions.Regex.Replace(txt_find.Text.Trim(), @"[\[\]*%]", "[$0]").Replace("'", "''");
                 if (!string.IsNullOrEmpty(text))
                 {
                     dv_user.RowFilter = "User_Name LIKE '%" + text + "%' OR User_Level LIKE '%" + text + "%'";
