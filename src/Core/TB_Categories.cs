@@ -64,7 +64,7 @@ namespace PelmeLio.Core
             // Builds Name=@Name pairs joined by commas and drops the trailing comma, giving
             // Category_ID=@Category_ID,...,FDATE=@FDATE. Category_ID is set to its own value, so
             // the matched row keeps its ID.
-            string[] sTemp = getField().Split(Convert.ToChar(","));
+            string[] sTemp = getField().Split(',');
             string sFields = string.Empty;
             foreach (string s in sTemp)
             {
@@ -112,7 +112,6 @@ namespace PelmeLio.Core
             {
                 using (db_local _local = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
                     // A null Category_ID is sent as DBNull.Value so the parameter still carries a
                     // value.
                     if (_local.GetDataTable("SELECT * FROM " + TABLE + " WHERE Category_ID = @Category_ID ",
@@ -154,7 +153,7 @@ namespace PelmeLio.Core
             {
                 using (db_local local = new db_local(sConstr))
                 {
-                    if (local.ExcuteNonQuery(string.Format("DELETE FROM " + TABLE + "  WHERE Category_ID=@Category_ID ")
+                    if (local.ExcuteNonQuery("DELETE FROM " + TABLE + "  WHERE Category_ID=@Category_ID "
                    , new List<SqlParameter>()
                    { new SqlParameter() { ParameterName = "@Category_ID", SqlDbType = SqlDbType.VarChar, Value = Category_ID } }) > 0)
 
@@ -204,7 +203,6 @@ namespace PelmeLio.Core
                 using (db_local _local = new db_local(sConstr))
                 {
                     string sqlstr = "SELECT DISTINCT(" + DisPlayNameNa + ") FROM " + TABLE + " ORDER BY " + DisPlayNameNa + " ";
-                    dt = new DataTable();
                     dt = _local.GetDataTable(sqlstr);
                     // DataSource is set before the member names, which then refer to columns of
                     // this table.
@@ -230,7 +228,6 @@ namespace PelmeLio.Core
                 using (db_local _local = new db_local(sConstr))
                 {
                     string sqlstr = "SELECT * FROM " + TABLE + " ORDER BY " + DisPlayNameNa + " ";
-                    dt = new DataTable();
                     dt = _local.GetDataTable(sqlstr);
                     cbb.DataSource = dt;
                     cbb.DisplayMember = DisPlayNameNa; cbb.ValueMember = ValuesNameNa;
@@ -256,7 +253,6 @@ namespace PelmeLio.Core
                 DataTable dt = new DataTable();
                 using (db_local _local = new db_local(Program.connectionstring))
                 {
-                    dt = new DataTable();
                     dt = _local.GetDataTable("SELECT MAX(CAST(Category_ID AS INT)) FROM " + TABLE + " ");
                     if (dt.Rows[0][0].ToString() == "")
                     {

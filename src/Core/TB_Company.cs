@@ -51,9 +51,8 @@ namespace PelmeLio.Core
         {
             // Only builds the CREATE TABLE text; nothing here runs it. AID is an identity column
             // and the only primary key, so the schema does not stop two rows from having the same
-            // Company_ID. String.Format gets a finished string with no placeholders, so it returns
-            // the text unchanged.
-            string strcre = String.Format("create table " + TABLE + "(" +
+            // Company_ID.
+            string strcre = "create table " + TABLE + "(" +
                                             "AID decimal(18,0) identity(1,1) not null," +
                                             "Company_ID varchar(50) null," +
                                             "Company_Name varchar(250) null," +
@@ -62,8 +61,7 @@ namespace PelmeLio.Core
                                             "Company_Fax varchar(50) null," +
                                             "Company_Desc varchar(250) null," +
                                             "FDATE datetime null," +
-                                            "primary key(AID))"
-                                            );
+                                            "primary key(AID))";
             return strcre;
         }
         public string getField()
@@ -127,14 +125,14 @@ namespace PelmeLio.Core
             // The WHERE clause and the SET clause both use @Company_ID, so the key is written back
             // with the same value. Every row with that ID is updated, and the count of those rows
             // is what the method returns.
-            string _query = string.Format(@"UPDATE " + TABLE + @" SET Company_ID=@Company_ID,
+            string _query = @"UPDATE " + TABLE + @" SET Company_ID=@Company_ID,
                                                         Company_Name=@Company_Name,
                                                         Company_Add=@Company_Add,
                                                         Company_Tel=@Company_Tel,
                                                         Company_Fax=@Company_Fax,
                                                         Company_Desc=@Company_Desc,
                                                         FDATE=@FDATE
-                                                         WHERE Company_ID=@Company_ID ");
+                                                         WHERE Company_ID=@Company_ID ";
             // A return of 0 means no row had this Company_ID. InsertAndUpdate shows that case as
             // an update error.
             return local.ExcuteNonQuery(_query,
@@ -166,7 +164,7 @@ namespace PelmeLio.Core
                 using (db_local _dbLocal = new db_local(sConstr))
                 {
                     // Removes every row whose Company_ID equals the current property value.
-                    string _query = string.Format(@"DELETE FROM " + TABLE + @"  WHERE Company_ID=@Company_ID ");
+                    string _query = @"DELETE FROM " + TABLE + @"  WHERE Company_ID=@Company_ID ";
                     if (_dbLocal.ExcuteNonQuery(_query,
                                         new List<SqlParameter>()
                                         {
@@ -202,11 +200,10 @@ namespace PelmeLio.Core
             {
                 using (db_local _dbLocal = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
                     // A null Company_ID is sent as an empty string, so the lookup still runs but
                     // only finds rows whose ID is empty. Example: for "C01" with no stored row the
                     // count is 0 and save inserts it; with one or more rows Update rewrites them.
-                    dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + " WHERE Company_ID = @Company_ID",
+                    DataTable dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + " WHERE Company_ID = @Company_ID",
                                         new List<SqlParameter>()
                                         {
                                             new SqlParameter(){ParameterName = "@Company_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Company_ID ?? string.Empty}
@@ -347,8 +344,7 @@ namespace PelmeLio.Core
             {
                 using (db_local _dbLocal = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
-                    dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + " WHERE Company_ID = @Company_ID ",
+                    DataTable dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + " WHERE Company_ID = @Company_ID ",
                                         new List<SqlParameter>()
                                         {
                                             new SqlParameter(){ParameterName = "@Company_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)sComID ?? string.Empty}
@@ -383,11 +379,10 @@ namespace PelmeLio.Core
             {
                 using (db_local _dbLocal = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
                     // Without a WHERE clause or an ORDER BY, the first row is whichever row SQL
                     // Server returns first. This is the company that gets copied when the caller
                     // has no ID.
-                    dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + "  ");
+                    DataTable dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + "  ");
 
                     // An empty table leaves the Program fields unchanged, and no message is shown.
                     if (dt.Rows.Count > 0)

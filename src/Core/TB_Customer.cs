@@ -34,15 +34,14 @@ namespace PelmeLio.Core
         {
             // AID is the only key, so whether two rows can share a Customer_ID depends on the
             // lookup in InsertAndUpdate, not on the table definition.
-            string strcre = String.Format("create table " + TABLE + "(AID decimal(18,0) identity(1,1) not null," +
+            string strcre = "create table " + TABLE + "(AID decimal(18,0) identity(1,1) not null," +
                                             "Customer_ID varchar(50) null," +
                                             "Customer_Name varchar(250) null," +
                                             "Customer_Add varchar(250) null," +
                                             "Customer_Tel varchar(250) null," +
                                             "Customer_Desc varchar(250) null," +
                                             "FDATE datetime null," +
-                                            "primary key(AID))"
-                                            );
+                                            "primary key(AID))";
             return strcre;
         }
         public string getField()
@@ -123,11 +122,10 @@ namespace PelmeLio.Core
             {
                 using (db_local _dbLocal = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
                     // A null Customer_ID is sent as an empty string, so the lookup matches only
                     // rows with an empty ID. Zero rows leads to an insert; one or more leads to an
                     // update.
-                    dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + " WHERE Customer_ID = @Customer_ID ",
+                    DataTable dt = _dbLocal.GetDataTable("SELECT * FROM " + TABLE + " WHERE Customer_ID = @Customer_ID ",
                                         new List<SqlParameter>()
                                         {
                                             new SqlParameter(){ParameterName = "@Customer_ID",SqlDbType = System.Data.SqlDbType.VarChar,Value = (object)Customer_ID ?? string.Empty}
@@ -184,7 +182,7 @@ namespace PelmeLio.Core
             {
                 using (db_local _dbLocal = new db_local(sConstr))
                 {
-                    string _query = string.Format(@"DELETE FROM " + TABLE + @"  WHERE Customer_ID=@Customer_ID ");
+                    string _query = @"DELETE FROM " + TABLE + @"  WHERE Customer_ID=@Customer_ID ";
                     if (_dbLocal.ExcuteNonQuery(_query,
                                         new List<SqlParameter>()
                                         {
@@ -247,7 +245,6 @@ namespace PelmeLio.Core
                     // actual column of TB_Customer. DISTINCT removes repeated values, and the list
                     // is sorted by that column.
                     string _query = "SELECT DISTINCT(" + DisPlayNameNa + ") FROM " + TABLE + " ORDER BY " + DisPlayNameNa + " ";
-                    dtData = new DataTable();
                     dtData = _dbLocal.GetDataTable(_query);
                     cbb.DataSource = dtData;
                     cbb.DisplayMember = DisPlayNameNa;

@@ -212,7 +212,6 @@ namespace PelmeLio.Core
                     // actual column of TB_Member_Type. DISTINCT removes repeats, and the result is
                     // sorted by that column.
                     string _query = "SELECT DISTINCT(" + DisPlayNameNa + ") FROM " + TABLE + " ORDER BY " + DisPlayNameNa + " ";
-                    dtData = new DataTable();
                     dtData = _dbLocal.GetDataTable(_query);
                     cbb.DataSource = dtData;
                     cbb.DisplayMember = DisPlayNameNa;
@@ -244,7 +243,6 @@ namespace PelmeLio.Core
 
                 using (db_local _dbLocal = new db_local(Program.connectionstring))
                 {
-                    dt = new DataTable();
                     // MAX over an empty table still returns one row whose value is NULL.
                     dt = _dbLocal.GetDataTable("SELECT MAX(CAST(Type_ID AS INT)) FROM " + TABLE + " ");
                     // The ToString of that NULL (DBNull) is empty, so the first Type_ID becomes

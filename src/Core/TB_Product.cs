@@ -141,8 +141,6 @@ namespace PelmeLio.Core
             {
                 using (var local = new db_local(sConstr))
                 {
-                    DataTable getCur = new DataTable();
-
                     // Single quotes in Pro_ID are doubled, so ab'c is sent as 'ab''c'. A null
                     // Pro_ID is searched as an empty string.
                     if (local.GetDataTable("SELECT * FROM " + TABLE + " WHERE Pro_ID = '" + (Pro_ID ?? "").Replace("'", "''") + "' ").Rows.Count == 0)
@@ -195,7 +193,7 @@ namespace PelmeLio.Core
                 String cmd = "";
                 using (var local = new db_local(sConstr))
                 {
-                    cmd = String.Format(@"DELETE FROM " + TABLE + @"  WHERE Pro_ID=@Pro_ID ");
+                    cmd = @"DELETE FROM " + TABLE + @"  WHERE Pro_ID=@Pro_ID ";
 
                     int iResult = local.ExcuteNonQuery(cmd, new List<SqlParameter> {
                         new SqlParameter() { ParameterName = "@Pro_ID", SqlDbType = SqlDbType.VarChar, Value = (object)Pro_ID ?? DBNull.Value },
@@ -272,9 +270,7 @@ namespace PelmeLio.Core
             {
                 using (var local = new db_local(Program.connectionstring))
                 {
-                    DataTable Delicf = new DataTable();
-                    Delicf = new DataTable();
-                    Delicf = local.GetDataTable("SELECT MAX(CAST(Pro_ID AS INT)) FROM " + TABLE + " ");
+                    DataTable Delicf = local.GetDataTable("SELECT MAX(CAST(Pro_ID AS INT)) FROM " + TABLE + " ");
                     // On an empty table, MAX yields NULL, which prints as "", so the first ID
                     // becomes "1".
                     if (Delicf.Rows[0][0].ToString() == "")

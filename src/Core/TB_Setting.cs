@@ -175,7 +175,7 @@ namespace PelmeLio.Core
                 String cmd = "";
                 using (var local = new db_local(sConstr))
                 {
-                    cmd = String.Format(@"DELETE FROM " + TABLE + @"  WHERE SCALE_ID=@SCALE_ID ");
+                    cmd = @"DELETE FROM " + TABLE + @"  WHERE SCALE_ID=@SCALE_ID ";
 
                     int iResult = local.ExcuteNonQuery(cmd, new List<SqlParameter> {
                         new SqlParameter() { ParameterName = "@SCALE_ID", SqlDbType = SqlDbType.VarChar, Value = SCALE_ID },
@@ -204,8 +204,6 @@ namespace PelmeLio.Core
             {
                 using (var local = new db_local(sConstr))
                 {
-                    DataTable getCur = new DataTable();
-
                     // Quotes in SCALE_ID are doubled before concatenation, and null is searched as
                     // an empty string.
                     if (local.GetDataTable("SELECT * FROM " + TABLE + " WHERE SCALE_ID = '" + (SCALE_ID ?? "").Replace("'", "''") + "' ").Rows.Count == 0)
@@ -472,10 +470,9 @@ namespace PelmeLio.Core
             {
                 if (Connect_Indicator_OK == true)
                 {
-                    String s = "";
                     // ReadExisting returns whatever is buffered at this moment without waiting.
                     // That may be part of a frame or several frames.
-                    s = sPort_weight.ReadExisting();
+                    String s = sPort_weight.ReadExisting();
                     // Each call blocks for the configured interval, so with 100 it takes at least
                     // 100 ms, which paces the polling.
                     Thread.Sleep(Convert.ToInt32(S1W_timeinterval));
@@ -520,22 +517,21 @@ namespace PelmeLio.Core
                         // the first and second terminator. With LF,
                         // "ST,+0012.50kg\r\nST,+0012.55kg\r\n" splits into three pieces, and
                         // sub[1] is "ST,+0012.55kg\r".
-                        if (sub.Length > Convert.ToInt32(1))
+                        if (sub.Length > 1)
                         {
                             iTimeOut = 0;
-                            sWeight_receive2_sub = sub[Convert.ToInt32(1)];
+                            sWeight_receive2_sub = sub[1];
                             String SWOK = "";
 
 
                             if (S1W_modeWeight == "AUTO")
                             {
-                                String realWeight = "";
                                 // Takes the first run of digits, with an optional leading minus
                                 // and decimal part. From "ST,+0012.55kg\r" that is "0012.55",
                                 // because "+" is not part of the pattern. With no digits the match
                                 // is "". The match keeps a real minus itself, so its first digit is
                                 // never read as a sign code: "ST,+2500kg" gives "2500".
-                                realWeight = Regex.Match(sWeight_receive2_sub, @"-?\d+(?:\.\d+)?").Value;
+                                String realWeight = Regex.Match(sWeight_receive2_sub, @"-?\d+(?:\.\d+)?").Value;
 
                                 SWOK = realWeight;
                                 SWOK = SWOK.Trim();
@@ -545,7 +541,7 @@ namespace PelmeLio.Core
                                 // Fixed slice: start S1W_code1, length S1W_code2. With
                                 // "ST,+0012.55kg", start 4 and length 7 give "0012.55". A slice
                                 // past the end throws and the poll returns "".
-                                SWOK = sub[Convert.ToInt32(1)].Substring(Convert.ToInt32(S1W_code1), Convert.ToInt32(S1W_code2));
+                                SWOK = sub[1].Substring(Convert.ToInt32(S1W_code1), Convert.ToInt32(S1W_code2));
                                 SWOK = CheckTidLob(SWOK);
                                 SWOK = SWOK.Trim();
                             }
@@ -610,7 +606,7 @@ namespace PelmeLio.Core
                 {
                     // Example: "- 12.5" starts with "-", the remainder " 12.5" is trimmed, and the
                     // result is "-12.5".
-                    troW = check0 + (sValue).Substring(1, sValue.Length - 1).Trim();
+                    troW = check0 + sValue.Substring(1, sValue.Length - 1).Trim();
                 }
                 else
                 {

@@ -76,8 +76,7 @@ namespace PelmeLio.Core
             {
                 using (db_local local = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
-                    dt = local.GetDataTable("SELECT * FROM " + TABLE
+                    DataTable dt = local.GetDataTable("SELECT * FROM " + TABLE
                                               + " WHERE Unit_ID = @Unit_ID ", new List<SqlParameter>
                                               {
                                                   new SqlParameter(){ParameterName="@Unit_ID",Value=Unit_ID ?? ""}
@@ -126,8 +125,8 @@ namespace PelmeLio.Core
             {
                 using (db_local local = new db_local(sConstr))
                 {
-                    if (local.ExcuteNonQuery(string.Format("DELETE FROM " + TABLE
-                        + "  WHERE Unit_ID=@Unit_ID "), new List<SqlParameter>
+                    if (local.ExcuteNonQuery("DELETE FROM " + TABLE
+                        + "  WHERE Unit_ID=@Unit_ID ", new List<SqlParameter>
                         {
                             new SqlParameter(){ParameterName="@Unit_ID",SqlDbType=SqlDbType.Decimal,Value=Unit_ID}
                         }) > 0)
@@ -173,7 +172,6 @@ namespace PelmeLio.Core
                 using (db_local local = new db_local(sConstr))
                 {
                     string query_str = "SELECT DISTINCT(" + DisPlayNameNa + ") FROM " + TABLE + " ORDER BY " + DisPlayNameNa + " ";
-                    dt = new DataTable();
                     dt = local.GetDataTable(query_str);
                     cbb.DataSource = dt;
                     cbb.DisplayMember = DisPlayNameNa;
@@ -205,7 +203,6 @@ namespace PelmeLio.Core
                 using (db_local local = new db_local(Program.connectionstring))
                 {
 
-                    dt = new DataTable();
                     dt = local.GetDataTable("SELECT MAX(Unit_ID) FROM " + TABLE + " ");
                     if (dt.Rows[0][0].ToString() == "")
                     {
@@ -215,7 +212,7 @@ namespace PelmeLio.Core
                     {
                         int i = Convert.ToInt32(dt.Rows[0][0].ToString());
                         i++;
-                        autoid = (i).ToString();
+                        autoid = i.ToString();
                     }
 
                 }

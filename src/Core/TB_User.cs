@@ -92,8 +92,8 @@ namespace PelmeLio.Core
             {
                 using (db_local local = new db_local(sConstr))
                 {
-                    if (local.ExcuteNonQuery(string.Format("DELETE FROM " + TABLE
-                        + "  WHERE User_Name=@User_Name "), new List<SqlParameter>
+                    if (local.ExcuteNonQuery("DELETE FROM " + TABLE
+                        + "  WHERE User_Name=@User_Name ", new List<SqlParameter>
                         {
                             new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=User_Name}
                         }) > 0)
@@ -117,8 +117,7 @@ namespace PelmeLio.Core
             {
                 using (db_local local = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
-                    dt = local.GetDataTable("SELECT * FROM " + TABLE
+                    DataTable dt = local.GetDataTable("SELECT * FROM " + TABLE
                                               + " WHERE User_Name = @User_Name", new List<SqlParameter>
                                               {
                                                   new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=User_Name ?? ""}
@@ -186,8 +185,7 @@ namespace PelmeLio.Core
             {
                 using (db_local local = new db_local(sConstr))
                 {
-                    DataTable dt = new DataTable();
-                    dt = local.GetDataTable("SELECT * FROM " + TABLE
+                    DataTable dt = local.GetDataTable("SELECT * FROM " + TABLE
                                               + " WHERE User_Name = @User_Name AND  User_Pass = @User_Pass ", new List<SqlParameter>
                                               {
                                                   new SqlParameter(){ParameterName="@User_Name",SqlDbType=SqlDbType.VarChar,Value=User_Name ?? ""},

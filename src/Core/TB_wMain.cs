@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Management.Instrumentation;
 
 namespace PelmeLio.Core {
     /// <summary>
@@ -216,7 +215,7 @@ namespace PelmeLio.Core {
                 using (db_local local = new db_local(sConstr)) {
                     // sType comes only from the enum, so only BUY or SALE reaches the interpolated
                     // SQL.
-                    string sType = (int)ssWeightT == 0 ? "BUY" : "SALE";
+                    string sType = ssWeightT == sWeightType.BUY ? "BUY" : "SALE";
                     // The casts drop the time of day. For start 45000.75 and end 45001.3 the range
                     // is 45000 to 45001, and FLOOR turns a row stamped 45001.5 on the end day into
                     // 45001, inside the inclusive BETWEEN.
@@ -250,8 +249,8 @@ namespace PelmeLio.Core {
                 string today = DateTime.Now.ToString("yyyyMMdd");
                 string newBillNo = "";
                 using (db_local local = new db_local(sConstr)) {
-                    var ss = (int)ssWeightT == 0 ? "B" : "S";
-                    var sType = (int)ssWeightT == 0 ? "BUY" : "SALE";
+                    var ss = ssWeightT == sWeightType.BUY ? "B" : "S";
+                    var sType = ssWeightT == sWeightType.BUY ? "BUY" : "SALE";
                     // SUBSTRING from position 11 with length 3 skips the letter, the dash and the
                     // 8 date digits, reading just the counter; the CAST fails on any Bill_No of
                     // this type and day whose slice is not numeric.
@@ -285,7 +284,7 @@ namespace PelmeLio.Core {
             try {
                 string today = DateTime.Now.ToString("yyyyMMdd");
                 using (db_local local = new db_local(sConstr)) {
-                    var sType = (int)ssWeightT == 0 ? "BUY" : "SALE";
+                    var sType = ssWeightT == sWeightType.BUY ? "BUY" : "SALE";
                     string sql = "SELECT MAX(Seq_No) FROM " + TABLE + " WHERE sYear = @today AND wType = @wType";
                     DataTable dt = local.GetDataTable(sql, new List<SqlParameter> {
                         new SqlParameter("@today", SqlDbType.VarChar) { Value = today },

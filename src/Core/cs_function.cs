@@ -235,13 +235,11 @@ namespace PelmeLio.Core
 
                     string fileName = file.Name;
                     string stSourcePath = file.FullName;
-                    string selectedSourcePath = cs_accessories.PathFolder_Report;
-                    string destPath = selectedSourcePath + "\\" + fileName;
-                    string saveFolderPath = selectedSourcePath;
+                    string destPath = stPath + "\\" + fileName;
 
-                    if (!Directory.Exists(saveFolderPath))
+                    if (!Directory.Exists(stPath))
                     {
-                        Directory.CreateDirectory(saveFolderPath);
+                        Directory.CreateDirectory(stPath);
                     }
                     File.Copy(stSourcePath, destPath, true);
 
@@ -263,7 +261,6 @@ namespace PelmeLio.Core
                 {
                     string sqlFile = "SELECT " + sFieldName + " FROM " + sTableName;
 
-                    DataTable DT = new DataTable();
                     if (localM.GetDataTable(sqlFile) == null)
                     {
                         bVo = false;
