@@ -247,7 +247,7 @@ namespace PelmeLio.Core
         /// </summary>
         public string AutoID()
         {
-            string bbmmyy = "";
+            string sAutoID = "";
             try
             {
                 DataTable dt = new DataTable();
@@ -256,13 +256,13 @@ namespace PelmeLio.Core
                     dt = _local.GetDataTable("SELECT MAX(CAST(Category_ID AS INT)) FROM " + TABLE + " ");
                     if (dt.Rows[0][0].ToString() == "")
                     {
-                        bbmmyy = "001";
+                        sAutoID = "001";
                     }
                     else
                     {
                         int idmax = Convert.ToInt32(dt.Rows[0][0].ToString());
                         idmax++;
-                        bbmmyy = idmax.ToString("000");
+                        sAutoID = idmax.ToString("000");
                     }
                 }
             }
@@ -270,7 +270,7 @@ namespace PelmeLio.Core
             {
                 cs_accessories.ShowError(ex.Message, TABLE + " : AutoID");
             }
-            return bbmmyy;
+            return sAutoID;
         }
 
         /// <summary>

@@ -270,18 +270,18 @@ namespace PelmeLio.Core
             {
                 using (var local = new db_local(Program.connectionstring))
                 {
-                    DataTable Delicf = local.GetDataTable("SELECT MAX(CAST(Pro_ID AS INT)) FROM " + TABLE + " ");
+                    DataTable dt = local.GetDataTable("SELECT MAX(CAST(Pro_ID AS INT)) FROM " + TABLE + " ");
                     // On an empty table, MAX yields NULL, which prints as "", so the first ID
                     // becomes "1".
-                    if (Delicf.Rows[0][0].ToString() == "")
+                    if (dt.Rows[0][0].ToString() == "")
                     {
                         sAutoID = "1";
                     }
                     else
                     {
-                        int _temp_Form_ID = Convert.ToInt32(Delicf.Rows[0][0].ToString());
-                        _temp_Form_ID++;
-                        sAutoID = _temp_Form_ID.ToString();
+                        int idmax = Convert.ToInt32(dt.Rows[0][0].ToString());
+                        idmax++;
+                        sAutoID = idmax.ToString();
                     }
                 }
             }

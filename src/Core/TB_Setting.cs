@@ -465,7 +465,7 @@ namespace PelmeLio.Core
         /// </summary>
         public String ReadWeight()
         {
-            String IsSuccess = "";
+            String sRet = "";
             try
             {
                 if (Connect_Indicator_OK == true)
@@ -568,7 +568,7 @@ namespace PelmeLio.Core
             {
                 DataErr = Ex.Message;
             }
-            return IsSuccess;
+            return sRet;
         }
         /// <summary>
         /// Returns "" for empty input. Otherwise, if the first character equals any entry of

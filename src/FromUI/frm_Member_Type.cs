@@ -44,7 +44,7 @@ namespace PelmeLio.FromUI
         private KDLL_Controls.us_textboxFixBorder txt_desc;
         private Label label6;
         private KDLL_Controls.us_textboxFixBorder txt_name;
-        private KDLL_Controls.us_textboxFixBorder txt_cus_id;
+        private KDLL_Controls.us_textboxFixBorder txt_type_id;
         private Label label5;
         private DataGridViewTextBoxColumn AID;
         private DataGridViewTextBoxColumn Type_ID;
@@ -133,7 +133,7 @@ namespace PelmeLio.FromUI
 
                 // Cells are looked up by the column Name set in InitializeComponent, so renaming a
                 // column there breaks these lookups.
-                Core.cs_accessories.ChangeDataTextbox_Invoke(dataGridView1.Rows[e.RowIndex].Cells["Type_ID"].Value.ToString(), txt_cus_id);
+                Core.cs_accessories.ChangeDataTextbox_Invoke(dataGridView1.Rows[e.RowIndex].Cells["Type_ID"].Value.ToString(), txt_type_id);
 
                 Core.cs_accessories.ChangeDataTextbox_Invoke(dataGridView1.Rows[e.RowIndex].Cells["Type_Name"].Value.ToString(), txt_name);
 
@@ -177,10 +177,10 @@ namespace PelmeLio.FromUI
             try
             {
                 // Only ID and name are required; the description may be empty.
-                if (txt_cus_id.Text == "")
+                if (txt_type_id.Text == "")
                 {
                     Core.cs_accessories.ShowWarning("Please input ID !!!", "Warning");
-                    txt_cus_id.Focus();
+                    txt_type_id.Focus();
                     return;
                 }
 
@@ -191,7 +191,7 @@ namespace PelmeLio.FromUI
                     return;
                 }
 
-                dMemType.Type_ID = txt_cus_id.Text;
+                dMemType.Type_ID = txt_type_id.Text;
                 dMemType.Type_Name = txt_name.Text;
                 dMemType.Type_Desc = txt_desc.Text;
 
@@ -209,10 +209,10 @@ namespace PelmeLio.FromUI
         {
             try
             {
-                if (txt_cus_id.Text == "")
+                if (txt_type_id.Text == "")
                 {
                     Core.cs_accessories.ShowWarning("Please input ID !!!", "Warning");
-                    txt_cus_id.Focus();
+                    txt_type_id.Focus();
                     return;
                 }
 
@@ -223,7 +223,7 @@ namespace PelmeLio.FromUI
                     return;
                 }
 
-                dMemType.Type_ID = txt_cus_id.Text;
+                dMemType.Type_ID = txt_type_id.Text;
                 dMemType.Type_Name = txt_name.Text;
                 dMemType.Type_Desc = txt_desc.Text;
 
@@ -247,7 +247,7 @@ namespace PelmeLio.FromUI
             try
             {
                 // This only fills the ID box; nothing is stored until Save is pressed.
-                txt_cus_id.Text = dMemType.AutoID();
+                txt_type_id.Text = dMemType.AutoID();
             }
             catch (Exception ex)
             {
@@ -288,7 +288,7 @@ namespace PelmeLio.FromUI
             txt_desc = new KDLL_Controls.us_textboxFixBorder();
             label6 = new Label();
             txt_name = new KDLL_Controls.us_textboxFixBorder();
-            txt_cus_id = new KDLL_Controls.us_textboxFixBorder();
+            txt_type_id = new KDLL_Controls.us_textboxFixBorder();
             label5 = new Label();
             AID = new DataGridViewTextBoxColumn();
             Type_ID = new DataGridViewTextBoxColumn();
@@ -500,18 +500,18 @@ namespace PelmeLio.FromUI
             txt_name.Size = new Size(336, 24);
             txt_name.TabIndex = 436;
             // 
-            // txt_cus_id
+            // txt_type_id
             // 
-            txt_cus_id.BorderStyle = BorderStyle.FixedSingle;
-            txt_cus_id.DataType = KDLL_Controls.us_textboxFixBorder.TypeText.Text;
-            txt_cus_id.Font = new Font("Microsoft Sans Serif", 11.25F, FontStyle.Regular, GraphicsUnit.Point, 222);
-            txt_cus_id.KeypressType = KDLL_Controls.us_textboxFixBorder.TypeKeypress.All;
-            txt_cus_id.Location = new Point(151, 13);
-            txt_cus_id.Name = "txt_cus_id";
-            txt_cus_id.SellectAllFocus = KDLL_Controls.us_textboxFixBorder.TypeSellectAllFocus.True;
-            txt_cus_id.Size = new Size(172, 24);
-            txt_cus_id.TabIndex = 435;
-            txt_cus_id.TextAlign = HorizontalAlignment.Center;
+            txt_type_id.BorderStyle = BorderStyle.FixedSingle;
+            txt_type_id.DataType = KDLL_Controls.us_textboxFixBorder.TypeText.Text;
+            txt_type_id.Font = new Font("Microsoft Sans Serif", 11.25F, FontStyle.Regular, GraphicsUnit.Point, 222);
+            txt_type_id.KeypressType = KDLL_Controls.us_textboxFixBorder.TypeKeypress.All;
+            txt_type_id.Location = new Point(151, 13);
+            txt_type_id.Name = "txt_type_id";
+            txt_type_id.SellectAllFocus = KDLL_Controls.us_textboxFixBorder.TypeSellectAllFocus.True;
+            txt_type_id.Size = new Size(172, 24);
+            txt_type_id.TabIndex = 435;
+            txt_type_id.TextAlign = HorizontalAlignment.Center;
             // 
             // label5
             // 
@@ -583,7 +583,7 @@ namespace PelmeLio.FromUI
             Controls.Add(txt_desc);
             Controls.Add(label6);
             Controls.Add(txt_name);
-            Controls.Add(txt_cus_id);
+            Controls.Add(txt_type_id);
             Controls.Add(label5);
             Icon = (Icon)resources.GetObject("$this.Icon");
             Name = "frm_Member_Type";

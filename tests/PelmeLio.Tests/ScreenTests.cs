@@ -139,7 +139,7 @@ namespace PelmeLio.Tests
                     Assert.Equal("ขาประจำ", Ui.Get<TextBox>(frm, "txt_desc").Text);
 
                     Ui.Get<Button>(frm, "bt_auto").PerformClick();
-                    Assert.Equal("6", Ui.Get<TextBox>(frm, "txt_cus_id").Text);
+                    Assert.Equal("6", Ui.Get<TextBox>(frm, "txt_type_id").Text);
                     Ui.Get<TextBox>(frm, "txt_name").Text = "ลูกค้าส่ง";
                     Ui.Get<Button>(frm, "bt_save").PerformClick();
                     Assert.Equal(6, Listed(frm, "dv_Memtype"));
@@ -182,7 +182,7 @@ namespace PelmeLio.Tests
                     Assert.False(Ui.Get<Button>(frm, "bt_del").Enabled);
 
                     Ui.Call(frm, "bt_save_Click");
-                    Ui.Get<TextBox>(frm, "txt_cus_id").Text = "9";
+                    Ui.Get<TextBox>(frm, "txt_type_id").Text = "9";
                     Ui.Call(frm, "bt_save_Click");
                     Ui.Call(frm, "bt_del_Click");
                     Assert.Equal(new[] { "Warning|Please input ID !!!", "Warning|Please input Name !!!", "Warning|Please input Name !!!" }, dialogs.Seen);
