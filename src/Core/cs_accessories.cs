@@ -767,19 +767,19 @@ namespace PelmeLio.Core
                 xmlwriter.WriteStartElement("configuration");
 
                 xmlwriter.WriteStartElement("Server_Name");
-                xmlwriter.WriteAttributeString("value", Convert.ToString(IP));
+                xmlwriter.WriteAttributeString("value", IP);
                 xmlwriter.WriteEndElement();
 
                 xmlwriter.WriteStartElement("Login_ID");
-                xmlwriter.WriteAttributeString("value", Convert.ToString(Id));
+                xmlwriter.WriteAttributeString("value", Id);
                 xmlwriter.WriteEndElement();
 
                 xmlwriter.WriteStartElement("Login_Password");
-                xmlwriter.WriteAttributeString("value", Convert.ToString(pass));
+                xmlwriter.WriteAttributeString("value", pass);
                 xmlwriter.WriteEndElement();
 
                 xmlwriter.WriteStartElement("DB_Name");
-                xmlwriter.WriteAttributeString("value", Convert.ToString(db_name));
+                xmlwriter.WriteAttributeString("value", db_name);
                 xmlwriter.WriteEndElement();
 
                 xmlwriter.WriteEndElement();
